@@ -1,0 +1,16 @@
+namespace Fensanix.Foundation.Barcode
+{
+	using GS1;
+
+	public class BarcodeContainer
+	{
+		public GS1Data GS1DataObject { get; set; }
+
+		/// <summary>
+		/// The whole scan, when it is not a GS1 element string.
+		/// </summary>
+		public string FreeBarcode { get; set; }
+
+		public string SerialNumber { get; set; }
+	}
+}

@@ -1,0 +1,6 @@
+namespace Fensanix.Foundation.Data.Sbo.BusinessObjects
+{
+	public class PmxParameterValue : PmxBusinessObject
+	{
+	}
+}

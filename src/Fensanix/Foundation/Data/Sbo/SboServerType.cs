@@ -1,0 +1,8 @@
+namespace Fensanix.Foundation.Data.Sbo
+{
+	public enum SboServerType
+	{
+		MSSQL2008,
+		Hana
+	}
+}

@@ -1,0 +1,9 @@
+namespace Fensanix.Foundation.Diagnostics
+{
+	using System;
+
+	public interface ILog
+	{
+		void Error( string message, Exception exception );
+	}
+}
