@@ -13,6 +13,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 	public class PmxGenericProvider<TBusinessObject> : SboProvider where TBusinessObject : PmxBusinessObject, new()
 	{
 		private static readonly PropertyInfo[] s_properties = typeof( TBusinessObject ).GetProperties();
+		private static readonly string s_columns = String.Join( ", ", s_properties.Select( property => property.Name ) );
 
 		private readonly string m_tableName;
 		private readonly string[] m_keyColumns;
@@ -30,7 +31,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 		/// </summary>
 		public TBusinessObject GetBO( params string[] keyValues )
 		{
-			string sql = "SELECT " + String.Join( ", ", s_properties.Select( property => property.Name ) ) + " FROM " + m_tableName + " WHERE " + m_keyCondition;
+			string sql = "SELECT " + s_columns + " FROM " + m_tableName + " WHERE " + m_keyCondition;
 			using ( OdbcCommand command = Connection.CreateCommand( sql, keyValues ) )
 			using ( OdbcDataReader reader = command.ExecuteReader() )
 			{
@@ -58,8 +59,7 @@ namespace Fensanix.Foundation.Data.Sbo.Providers.Generics
 
 		public void AddBO( TBusinessObject businessObject )
 		{
-			string sql = "INSERT INTO " + m_tableName + " ( " + String.Join( ", ", s_properties.Select( property => property.Name ) ) +
-				" ) VALUES ( " + String.Join( ", ", s_properties.Select( property => "?" ) ) + " )";
+			string sql = "INSERT INTO " + m_tableName + " ( " + s_columns + " ) VALUES ( " + String.Join( ", ", s_properties.Select( property => "?" ) ) + " )";
 			Execute( sql, s_properties.Select( property => property.GetValue( businessObject ) ).ToArray() );
 		}
 
