@@ -6,9 +6,7 @@ namespace Fensanix.Foundation.Barcode
 	{
 		public GS1Data GS1DataObject { get; set; }
 
-		/// <summary>
-		/// The whole scan, when it is not a GS1 element string.
-		/// </summary>
+		// The whole scan, when it is not a GS1 element string.
 		public string FreeBarcode { get; set; }
 
 		public string SerialNumber { get; set; }
