@@ -72,11 +72,13 @@ namespace Fensanix.Tests
 			Assert.Contains( identifier, ex.Message );
 		}
 
-		[Fact]
-		public void AnyOtherScanIsAFreeBarcodeUnlessGS1IsForced()
+		[Theory]
+		[InlineData( "ABC-123" )]
+		[InlineData( "04006381333931\n10LOT7" )]
+		public void AnyOtherScanIsAFreeBarcodeUnlessGS1IsForced( string scan )
 		{
-			BarcodeContainer container = m_controller.GetScannedData( "ABC-123", false, null );
-			Assert.Equal( "ABC-123", container.FreeBarcode );
+			BarcodeContainer container = m_controller.GetScannedData( scan, false, null );
+			Assert.Equal( scan, container.FreeBarcode );
 			Assert.Null( container.GS1DataObject.GTIN );
 		}
 	}

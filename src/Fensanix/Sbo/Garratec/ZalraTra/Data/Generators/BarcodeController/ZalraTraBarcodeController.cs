@@ -96,7 +96,7 @@ namespace Fensanix.Sbo.Garratec.ZalraTra.Data.Generators.BarcodeController
 				// Exactly 13 or 14 digits and nothing else; the anchors reject longer runs and
 				// embedded digits.
 				const string pattern = "^[0-9]{13,14}$";
-				RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace;
+				RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace;
 				Regex pdxEANPat = new Regex( pattern, options );
 				// AIM identifiers are stripped only for this match, while the element-string
 				// parser below still receives the original value.
