@@ -224,17 +224,17 @@ namespace AddUpdateScript
 
         public static void AddUpdateExtensionParameter( string code, string name, string extensionCode, string convertorCode, string defaultValue, string generalParameterCode, int sequence, PmxDbConnection conn )
         {
-            PmxExtensionParameterProvider extensionParametrProvider = new PmxExtensionParameterProvider( conn );
+            PmxExtensionParameterProvider extensionParameterProvider = new PmxExtensionParameterProvider( conn );
             PmxExtensionParameter extensionParameter = null;
 
             try
             {
                 bool isNew = false;
-                extensionParameter = extensionParametrProvider.GetBO( code );
+                extensionParameter = extensionParameterProvider.GetBO( code );
                 if ( extensionParameter == null )
                 {
                     isNew = true;
-                    extensionParameter = extensionParametrProvider.GetNewBO();
+                    extensionParameter = extensionParameterProvider.GetNewBO();
                     extensionParameter.Code = code;
                 }
 
@@ -248,11 +248,11 @@ namespace AddUpdateScript
 
                 if ( isNew )
                 {
-                    extensionParametrProvider.AddBO( extensionParameter );
+                    extensionParameterProvider.AddBO( extensionParameter );
                 }
                 else
                 {
-                    extensionParametrProvider.UpdateBO( extensionParameter, false, false );
+                    extensionParameterProvider.UpdateBO( extensionParameter, false, false );
                 }
             }
             finally
