@@ -97,11 +97,11 @@ namespace Fensanix.Sbo.Garratec.ZalraTra.Data.Generators.BarcodeController
 				// embedded digits.
 				const string pattern = "^[0-9]{13,14}$";
 				RegexOptions options = RegexOptions.IgnoreCase | RegexOptions.IgnorePatternWhitespace;
-				Regex pdxEANPat = new Regex( pattern, options );
+				Regex eanRegex = new Regex( pattern, options );
 				// AIM identifiers are stripped only for this match, while the element-string
 				// parser below still receives the original value.
 				string codeExceptAids = BarcodeHelper.StripAimIds( scannedValue );
-				Match match = pdxEANPat.Match( codeExceptAids );
+				Match match = eanRegex.Match( codeExceptAids );
 				if ( match.Success )
 				{
 					// A plain numeric code becomes the GTIN directly and skips element-string
